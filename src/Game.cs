@@ -466,6 +466,8 @@ public class Game : MonoBehaviour
 
     public void ChangeSoundVolume()
     {
+        foreach (AudioSource sound in myMotoControl.GetComponentsInChildren<AudioSource>())
+            sound.volume = LocalDB.soundVolume;
     }
 
     private void UpdateGameUI()

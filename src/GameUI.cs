@@ -383,7 +383,7 @@ public class GameUI : BaseUI
     {
         // Pause is accepted only while racing or in either special-mode state; during countdown or
         // game over the button does nothing.
-        if (Game.Instance.NowGameState != Game.GameState.Playing &&
+        if (Game.Instance.NowGameState != Game.GameState.Run &&
             Game.Instance.NowGameState != Game.GameState.WaitSpecialModel &&
             Game.Instance.NowGameState != Game.GameState.SpecialModel)
             return;

@@ -203,6 +203,8 @@ public class MotoControl : MonoBehaviour {
 			UpdateMotoJump();
 			UpdateMotoSpeedState();
 			UpdateItemEffect();
+			UpdateSkillTime();
+			UpdateSkillState();
 			if(!isJump){
 				SoundManager(runSound, true);
 			}
