@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Example;
 using UnityEngine;
@@ -36,13 +37,50 @@ public abstract class PlayerTest : IDisposable
         Host.Boot(data);
     }
 
-    /// <summary>From the main menu to a running race on the stored mount, past the first-race guide.</summary>
-    protected void StartRace()
+    /// <summary>
+    /// From the main menu to a running race on the stored mount, past the first-race guide; tune may change
+    /// the scene's data once it has loaded.
+    /// </summary>
+    protected void StartRace(Action tune = null)
     {
-        Do("click play", "click PlayBtn", "wait 3.5");
+        Do("click play", "click PlayBtn", "wait 0.5");
+        tune?.Invoke();
+        Do("wait 3");
         if (GameObject.Find("GameDlg/Guide") != null) Do("touch", "lift");
         Assert.Equal(Game.GameState.Run, Game.Instance.NowGameState);
     }
+
+    /// <summary>No traffic and no items.</summary>
+    protected static void Quiet()
+    {
+        NpcCarManager.Instance.npcCarIntervalDis = 1e9f;
+        ItemManager.Instance.itemGenerateProbabilitys = new List<float> { 0f };
+    }
+
+    /// <summary>No traffic; one item of the given type at a time, in the middle lane, where the mount runs.</summary>
+    protected static void OnlyItem(ItemControl.ItemType type)
+    {
+        NpcCarManager.Instance.npcCarIntervalDis = 1e9f;
+        ItemManager items = ItemManager.Instance;
+        items.itemGenerateProbabilitys = new List<float> { 1f };
+        items.npcCarGeneratePosX = new List<float> { 0f };
+        items.goldOverObstacleProbability = 0f;
+        for (int i = 0; i < items.items.Count; i++)
+        {
+            ItemManager.Item item = items.items[i];
+            item.appearProbablity = item.type == type ? 1f : 0f;
+            items.items[i] = item;
+        }
+    }
+
+    /// <summary>Lets the game run until the condition holds, at most the given seconds.</summary>
+    protected bool WaitUntil(Func<bool> condition, float seconds)
+    {
+        for (int i = 0; i < seconds * 50 && !condition(); i++) Do("wait 0.02");
+        return condition();
+    }
+
+    protected static MotoControl Mount { get { return Game.Instance.myMotoControl; } }
 
     public void Dispose()
     {

@@ -1,0 +1,203 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The jobs of Game_shu, played with the example's commands.
+/// </summary>
+public class RaceTests : PlayerTest
+{
+    [Fact]
+    public void CountdownShowsItsNumbersInTurnAndOnlyTheFirstRaceEverHasTheGuide()
+    {
+        Do("click play", "click PlayBtn", "wait 0.4");
+        Assert.Contains("CountDown/Num3 \"3\"", Do("show"));
+        Assert.Contains("CountDown/Num2 \"2\"", Do("wait 0.9", "show"));
+        Assert.Contains("CountDown/Num1 \"1\"", Do("wait 0.9", "show"));
+        Assert.Equal(Game.GameState.Countdown, Game.Instance.NowGameState);
+        string guide = Do("wait 1", "show");
+        Assert.Contains("state Run paused", guide);
+        Assert.Contains("Guide/SpeedUpHint", guide);
+        Do("touch", "wait 3.5");
+        Assert.False(Global.m_gamePause);
+        Assert.DoesNotContain("Guide", Do("show"));
+
+        Restart();
+        Do("click play", "click PlayBtn", "wait 3.5");
+        Assert.DoesNotContain("Guide", Do("show"));
+        Assert.False(Global.m_gamePause);
+        Assert.Equal(Game.GameState.Run, Game.Instance.NowGameState);
+    }
+
+    [Fact]
+    public void DrivingSpeedsUpBrakesSteersWithTheSensorSettingAndTheCameraAndHudFollow()
+    {
+        StartRace(Quiet);
+        Camera camera = Camera.main;
+        Do("touch", "wait 4");
+        Assert.Equal(40f, Mount.MotoMoveSpeed);
+        Assert.True(camera.fieldOfView > 65f);
+        Assert.True(camera.transform.position.z < Mount.transform.position.z - 6f);
+        float km = Game.Instance.myMotoDriveDistance / 1000f;
+        Assert.Equal(((int)(km * 375)).ToString(), GameUI.Instance.scoreNumLabel.text);
+        Assert.Equal(km.ToString("N2") + "KM", GameUI.Instance.distanceNumLabel.text);
+
+        Do("lift", "wait 0.5");
+        float coasting = 40f - Mount.MotoMoveSpeed;
+        Do("touch", "wait 2", "lift", "press SpeedDown", "wait 0.5");
+        float braking = 40f - Mount.MotoMoveSpeed;
+        Assert.True(braking > 2 * coasting);
+        Do("release SpeedDown", "wait 2");
+        Assert.Equal(20f, Mount.MotoMoveSpeed);
+
+        float x = Mount.transform.position.x;
+        Do("tilt 0.1", "wait 0.5");
+        float half = Mount.transform.position.x - x;
+        LocalDB.gravitySensor = 1f;
+        x = Mount.transform.position.x;
+        Do("wait 0.5");
+        Assert.InRange(Mount.transform.position.x - x, 1.8f * half, 2.2f * half);
+        Do("tilt -0.5", "wait 1");
+        Assert.True(Mount.transform.position.x < 0);
+    }
+
+    [Fact]
+    public void RoadPiecesKeepComingAheadAndACheckpointStandsWhereTheGoalEnds()
+    {
+        StartRace(Quiet);
+        Transform scene = GameScene.Instance.transform;
+        Transform checkPoint = Enumerable.Range(0, scene.childCount).Select(scene.GetChild).First(t => t.name.StartsWith("CheckPoint") && t.gameObject.activeSelf);
+        Assert.Equal(300f, checkPoint.position.z);
+        Do("touch");
+        for (int i = 0; i < 3; i++)
+        {
+            Do("wait 5");
+            SceneObject[] road = GameScene.Instance.GetComponentsInChildren<SceneObject>();
+            float z = Mount.transform.position.z;
+            Assert.Equal(2, road.Length);
+            Assert.Contains(road, r => r.transform.position.z <= z);
+            Assert.Contains(road, r => r.transform.position.z + r.sceneLength > z + 60f);
+        }
+    }
+}
+
+public class TrafficAndItemTests : PlayerTest
+{
+    private static NpcCarControl[] Cars { get { return NpcCarManager.Instance.GetComponentsInChildren<NpcCarControl>(); } }
+
+    private static ItemControl[] Items(ItemControl.ItemType type)
+    {
+        return ItemManager.Instance.GetComponentsInChildren<ItemControl>().Where(i => i.itemType == type).ToArray();
+    }
+
+    [Fact]
+    public void CarsStartAheadInTheirLaneRunAtBaseSpeedJumpObstaclesAndGoBackToThePool()
+    {
+        StartRace(() =>
+        {
+            OnlyItem(ItemControl.ItemType.Obstacle);
+            ItemManager.Instance.npcCarGeneratePosX[0] = 3f;
+            NpcCarManager.Instance.npcCarGeneratePosX = new System.Collections.Generic.List<float> { 3f };
+            NpcCarManager.Instance.npcCarIntervalDis = 55f;
+        });
+        Assert.True(WaitUntil(() => Cars.Length > 0, 10));
+        NpcCarControl car = Cars[0];
+        Assert.Equal(3f, car.transform.position.x);
+        Assert.InRange(car.transform.position.z - Mount.transform.position.z, 59f, 61f);
+        float z = car.transform.position.z, highest = 0;
+        WaitUntil(() => (highest = System.Math.Max(highest, car.transform.position.y)) < 0, 1);
+        Assert.Equal(Global.Instance.npcCars[car.npcCarType].baseSpeed, car.transform.position.z - z, 0.5f);
+        Assert.True(WaitUntil(() => (highest = System.Math.Max(highest, car.transform.position.y)) < 0 || !car.gameObject.activeSelf, 20));
+        Assert.True(highest > 1f);
+        Assert.True(car.transform.position.z < Mount.transform.position.z);
+    }
+
+    [Fact]
+    public void GoldRowsPayTheirRewardIntoTheRaceGold()
+    {
+        StartRace(() => OnlyItem(ItemControl.ItemType.Gold));
+        Assert.True(WaitUntil(() => Game.Instance.gold >= 5, 15));
+        Assert.Equal(Game.Instance.gold.ToString(), GameUI.Instance.goldNumLabel.text);
+    }
+
+    [Fact]
+    public void GoldArchesOverAnObstacle()
+    {
+        StartRace(() =>
+        {
+            OnlyItem(ItemControl.ItemType.Obstacle);
+            ItemManager.Instance.goldOverObstacleProbability = 1f;
+            ItemManager.Instance.npcCarGeneratePosX[0] = 3f;
+        });
+        Assert.True(WaitUntil(() => Items(ItemControl.ItemType.Gold).Length == 5, 10));
+        float[] heights = Items(ItemControl.ItemType.Gold).OrderBy(i => i.transform.position.z).Select(i => i.transform.position.y).ToArray();
+        Assert.Equal(new[] { 1f, 1.75f, 2.5f, 1.75f, 1f }, heights);
+        Assert.All(Items(ItemControl.ItemType.Gold), i => Assert.Equal(3f, i.transform.position.x));
+    }
+
+    [Fact]
+    public void AMagnetPullsNearCoinsFromAnotherLaneIn()
+    {
+        StartRace(() => OnlyItem(ItemControl.ItemType.Gold));
+        ItemManager.Instance.npcCarGeneratePosX[0] = 3f;
+        Assert.True(WaitUntil(() => ItemManager.Instance.activeItems.Any(i => i.transform.position.z < Mount.transform.position.z), 15));
+        Assert.Equal(0f, Game.Instance.gold);
+        OnlyItem(ItemControl.ItemType.Magnet);
+        Assert.True(WaitUntil(() => Mount.fxMagnet.stayFX.gameObject.activeSelf, 10));
+        OnlyItem(ItemControl.ItemType.Gold);
+        ItemManager.Instance.npcCarGeneratePosX[0] = 3f;
+        Assert.True(WaitUntil(() => Game.Instance.gold > 0, 5));
+    }
+
+    [Fact]
+    public void AShieldTakesOneHitAndTheNextCrashes()
+    {
+        StartRace(() => OnlyItem(ItemControl.ItemType.Shield));
+        Assert.True(WaitUntil(() => Mount.fxShield.stayFX.gameObject.activeSelf, 12));
+        OnlyItem(ItemControl.ItemType.Obstacle);
+        Assert.True(WaitUntil(() => Items(ItemControl.ItemType.Obstacle).Any(o => o.transform.position.z < Mount.transform.position.z), 5));
+        Assert.Equal(Game.GameState.Run, Game.Instance.NowGameState);
+        Assert.True(WaitUntil(() => Game.Instance.NowGameState != Game.GameState.Run, 5));
+        Assert.Equal(Game.GameState.PlayDeathAnimation, Game.Instance.NowGameState);
+    }
+
+    [Theory]
+    [InlineData(ItemControl.ItemType.Bomb)]
+    [InlineData(ItemControl.ItemType.Obstacle)]
+    public void BombsAndObstaclesCrashTheMount(ItemControl.ItemType type)
+    {
+        StartRace(() => OnlyItem(type));
+        Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.PlayDeathAnimation, 15));
+    }
+
+    [Fact]
+    public void TimeItemsGiveGoalTimeBack()
+    {
+        StartRace(() => OnlyItem(ItemControl.ItemType.Time));
+        Do("wait 12");
+        Assert.True(GameUI.Instance.GameUITimeLeftNum > 15f);
+    }
+
+    [Fact]
+    public void EnergyFillsTheSkillAndTheJumpHighSkillLengthensTheJumps()
+    {
+        StartRace(Quiet);
+        float highest = 0;
+        for (int i = 0; i < 100; i++) { Do("wait 0.02"); highest = System.Math.Max(highest, Mount.transform.position.y); }
+        Assert.InRange(highest, 1f, 1.3f);
+        OnlyItem(ItemControl.ItemType.Energy);
+        Assert.True(WaitUntil(() => Items(ItemControl.ItemType.Energy).Length > 0, 10));
+        Assert.True(WaitUntil(() => Mount.transform.position.y > 2f, 8));
+    }
+
+    [Fact]
+    public void TheSmilodonItemChangesTheMount()
+    {
+        StartRace(() => OnlyItem(ItemControl.ItemType.SmilodonChange));
+        Assert.True(WaitUntil(() => Mount.name.StartsWith("Smilodon"), 15));
+        Assert.Equal(30f, Mount.minMotoSpeed);
+        Assert.True(Mount.gameObject.activeSelf);
+        Do("wait 1");
+        Assert.True(Mount.transform.position.z > 0);
+    }
+}
