@@ -77,11 +77,11 @@ namespace Example
             return AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
         }
 
-        private static Animation Animations(GameObject go, float jumpTime)
+        private static Animation Animations(GameObject go)
         {
             Animation anim = go.AddComponent<Animation>();
             anim.AddClip(new AnimationClip(0.6f, WrapMode.Loop), "horse_galloping");
-            anim.AddClip(new AnimationClip(jumpTime, WrapMode.Once), "horse_jump");
+            anim.AddClip(new AnimationClip(1f, WrapMode.Once), "horse_jump");
             anim.AddClip(new AnimationClip(1f, WrapMode.Once), "horse_running_death");
             anim.AddClip(new AnimationClip(1f, WrapMode.Once), "Skill");
             return anim;
@@ -105,7 +105,7 @@ namespace Example
             BoxCollider box = t.gameObject.AddComponent<BoxCollider>();
             box.center = new Vector3(0, 0.5f, 0);
             box.size = new Vector3(1, 1, 2);
-            Animations(t.gameObject, 1f);
+            Animations(t.gameObject);
             Node("Body", t);
             MotoControl moto = t.gameObject.AddComponent<MotoControl>();
             moto.mySkillType = skill;
@@ -132,7 +132,7 @@ namespace Example
             box.isTrigger = true;
             box.center = new Vector3(0, 0.5f, 0);
             box.size = new Vector3(1.5f, 1, 3);
-            Animations(t.gameObject, 1f);
+            Animations(t.gameObject);
             t.gameObject.AddComponent<NpcCarControl>();
             return Player.Asset(t.gameObject);
         }

@@ -201,3 +201,213 @@ public class TrafficAndItemTests : PlayerTest
         Assert.True(Mount.transform.position.z > 0);
     }
 }
+
+public class GoalAndEndingTests : PlayerTest
+{
+    private static void ShortGoals()
+    {
+        Quiet();
+        foreach (Global.Goal goal in Global.Instance.goal) goal.distance = 100;
+    }
+
+    private static Transform[] CheckPoints()
+    {
+        Transform scene = GameScene.Instance.transform;
+        return Enumerable.Range(0, scene.childCount).Select(scene.GetChild).Where(t => t.name.StartsWith("CheckPoint") && t.gameObject.activeSelf).ToArray();
+    }
+
+    [Fact]
+    public void GoalsLeadToTheBonusModeWhoseGoldCarDropsItemsThenTheRaceGoesOn()
+    {
+        StartRace(ShortGoals);
+        Do("touch");
+        Assert.True(WaitUntil(() => Mount.transform.position.z > 100f, 8));
+        Assert.Equal(Game.GameState.Run, Game.Instance.NowGameState);
+        Assert.Contains(CheckPoints(), c => c.position.z > Mount.transform.position.z + 90f);
+
+        Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.WaitSpecialModel, 5));
+        UILabel bonus = GameUI.Instance.rewardTimeTransform.GetComponent<UILabel>();
+        Assert.True(bonus.gameObject.activeInHierarchy);
+        Assert.True(WaitUntil(() => bonus.color == Color.green, 0.5f));
+        Assert.True(WaitUntil(() => bonus.color != Color.green, 0.5f));
+        Do("wait 4");
+        Assert.Equal(Game.GameState.WaitSpecialModel, Game.Instance.NowGameState);
+
+        Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.SpecialModel, 1));
+        GameObject goldCar = NpcCarManager.Instance.npcGoldCar;
+        Assert.True(goldCar.activeSelf);
+        Assert.True(goldCar.transform.position.z > Mount.transform.position.z);
+        float gold = Game.Instance.gold;
+        Assert.True(WaitUntil(() => Game.Instance.gold >= gold + 10, Mount.specialModelTime));
+
+        Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.Run, Mount.specialModelTime));
+        Assert.False(goldCar.activeSelf);
+        Assert.Contains(CheckPoints(), c => c.position.z > Mount.transform.position.z + 90f);
+    }
+
+    [Fact]
+    public void WhenTheGoalTimeRunsOutTheMountStopsAndTheContinueOfferOpens()
+    {
+        StartRace(() => { Quiet(); Global.Instance.goal[0].time = 3f; });
+        Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.TimeOut, 3));
+        Assert.Contains("GameUI/TimeOut \"TIME OUT\"", Do("show"));
+        float speed = Mount.MotoMoveSpeed;
+        Do("wait 0.2");
+        Assert.True(Mount.MotoMoveSpeed < speed);
+        Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.Over, 3));
+        Assert.Equal(0f, Mount.MotoMoveSpeed);
+        Assert.Contains("WatchAdDlg/confirmBtn", Do("show"));
+    }
+
+    /// <summary>Cars in the mount's lane, with nothing else on the road.</summary>
+    private void CrashIntoACar()
+    {
+        NpcCarManager.Instance.npcCarIntervalDis = 40f;
+        NpcCarManager.Instance.npcCarGeneratePosX = new System.Collections.Generic.List<float> { 0f };
+        WaitForTheContinueOffer();
+    }
+
+    private void WaitForTheContinueOffer()
+    {
+        Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.PlayDeathAnimation, 15));
+        Assert.True(Mount.GetComponent<Animation>().IsPlaying(Mount.deathAnimation));
+        Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.Over, 2));
+        Assert.Contains("WatchAdDlg/confirmBtn", Do("show"));
+    }
+
+    [Fact]
+    public void ACrashPlaysTheDeathAndAWatchedVideoContinuesWithFullTimeAndAFlashingMount()
+    {
+        StartRace(() => { ShortGoals(); Global.Instance.goal[0].distance = 1000; });
+        CrashIntoACar();
+        float z = Mount.transform.position.z;
+        Do("click confirmBtn");
+        Assert.Contains("[RiseSdk] ShowRewardAd", log.ToString());
+        Assert.Equal(Game.GameState.Over, Game.Instance.NowGameState);
+
+        NpcCarManager.Instance.npcCarIntervalDis = 1e9f;
+        Do("reward 50");
+        Assert.Equal(Game.GameState.Run, Game.Instance.NowGameState);
+        Assert.Equal(20f, GameUI.Instance.GameUITimeLeftNum, 0.1f);
+        Assert.InRange(Mount.transform.position.z, z - 3f, z);
+        Assert.True(WaitUntil(() => !Mount.transform.Find("Body").gameObject.activeSelf, 0.5f));
+        Do("wait 1.5");
+        Assert.True(Mount.transform.Find("Body").gameObject.activeSelf);
+        Assert.True(Mount.transform.position.z > z + 10f);
+        Assert.DoesNotContain("WatchAdDlg", Do("show"));
+    }
+
+    [Fact]
+    public void AContinueInTheBonusModeGoesBackToIt()
+    {
+        StartRace(() =>
+        {
+            OnlyItem(ItemControl.ItemType.Bomb);
+            Global.Instance.goal[0].distance = 100;
+            Global.Instance.goalNumToSpecialModel = 1;
+        });
+        Do("touch");
+        Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.WaitSpecialModel, 10));
+        WaitForTheContinueOffer();
+        Do("click confirmBtn", "reward 10");
+        Assert.Equal(Game.GameState.WaitSpecialModel, Game.Instance.NowGameState);
+    }
+
+    [Fact]
+    public void DecliningTheVideoEndsTheRaceWithScoresGoldAndARankEntry()
+    {
+        LocalDB.addScore("Best", 100000);
+        StartRace(() => OnlyItem(ItemControl.ItemType.Gold));
+        Assert.True(WaitUntil(() => Game.Instance.gold >= 3, 15));
+        OnlyItem(ItemControl.ItemType.Obstacle);
+        Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.Over, 15));
+        int gold = (int)Game.Instance.gold, score = GameUI.Instance.GameUIScore;
+        string over = Do("click cancelBtn", "wait 0.5", "show");
+        Assert.Contains("Result/HighScore \"100000\"", over);
+        Assert.Contains("Result/Score \"" + score + "\"", over);
+        Assert.Contains("Result/Gold \"" + gold + "\"", over);
+        Assert.Equal(gold, LocalDB.gold);
+
+        Do("type SubmitText Ann", "click Submit");
+        Assert.Contains("cannot click Submit", Do("click Submit"));
+        Do("click Box");
+        Assert.Contains("[RiseSdk] ShowAd custom", log.ToString());
+        Restart();
+        Assert.Equal(gold, LocalDB.gold);
+        Assert.Equal(new[] { "Best", "Ann" }, LocalDB.rankList.Select(r => r.name));
+        Assert.Equal(score, LocalDB.rankList[1].score);
+    }
+
+    [Theory]
+    [InlineData("Enter Name")]
+    [InlineData("")]
+    public void AnUnnamedScoreTakesTheDefaultName(string typed)
+    {
+        StartRace(() => { Quiet(); Global.Instance.goal[0].time = 1f; });
+        Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.Over, 4));
+        Do("click cancelBtn", "wait 0.5", "type SubmitText " + typed, "click Submit");
+        Assert.Equal(Global.Instance.defaultPlayerName, LocalDB.rankList[0].name);
+    }
+
+    [Fact]
+    public void GameOverRestartsAFreshRaceOrGoesBackToTheMenuWithTheSavedGold()
+    {
+        LocalDB.gold = 70;
+        StartRace(() => { Quiet(); Global.Instance.goal[0].time = 1f; });
+        Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.Over, 4));
+        Do("click cancelBtn", "wait 0.5", "click Restart");
+        Assert.Equal(Game.GameState.Countdown, Game.Instance.NowGameState);
+        Assert.Equal(0f, Mount.transform.position.z);
+        Assert.Equal(0f, Game.Instance.myMotoDriveDistance);
+        Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.Run, 4));
+        Global.Instance.goal[0].time = 1f;
+        Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.Over, 4));
+        LocalDB.gold = 90;
+        string menu = Do("click cancelBtn", "wait 0.5", "click Menu", "wait 1", "click play", "show");
+        Assert.Contains("scene Menu_shu", menu);
+        Assert.Contains("SelectCarDlg/Gold \"90\"", menu);
+    }
+}
+
+public class PauseAndSoundTests : PlayerTest
+{
+    [Fact]
+    public void PauseWorksOnlyWhileRacingAndItsButtonsResumeRestartOpenOptionsAndLeave()
+    {
+        Do("click play", "click PlayBtn", "wait 0.5", "click Pause");
+        Assert.DoesNotContain("DlgPause", Do("show"));
+        StartRace(Quiet);
+        string paused = Do("click Pause", "show");
+        Assert.Contains("DlgPause/Resume", paused);
+        Assert.Contains("[RiseSdk] ShowAd pause", log.ToString());
+        float z = Mount.transform.position.z;
+        Do("wait 1");
+        Assert.Equal(z, Mount.transform.position.z);
+
+        Do("wait 0.5", "click More");
+        Assert.Contains("[RiseSdk] ShowMore", log.ToString());
+        Assert.Contains("OptionDlg/backBtn", Do("click Option", "show"));
+        Assert.Contains("DlgPause/Resume", Do("click backBtn", "wait 0.5", "show"));
+        Do("wait 0.5", "click Resume", "wait 1");
+        Assert.True(Mount.transform.position.z > z);
+
+        Do("click Pause", "wait 0.5", "click Restart");
+        Assert.Equal(Game.GameState.Countdown, Game.Instance.NowGameState);
+        Assert.Equal(0f, Mount.transform.position.z);
+
+        Do("wait 3", "click Pause", "wait 0.5", "click Menu", "wait 1");
+        Assert.Contains("scene Menu_shu", Do("show"));
+    }
+
+    [Fact]
+    public void TheSoundSliderChangesTheMountsOwnSoundsAndTheMusicSliderTheMusic()
+    {
+        StartRace(Quiet);
+        Do("wait 0.5", "click Pause", "wait 0.5", "click Option", "slide SoundVolume 0.4", "slide MusicVolume 0.6");
+        Assert.All(Mount.GetComponentsInChildren<AudioSource>(), s => Assert.Equal(0.4f, s.volume));
+        Do("click backBtn", "wait 0.5", "click Resume", "wait 0.5");
+        string heard = Do("show");
+        Assert.Contains("sound GameBG1 volume 0.60 loop", heard);
+        Assert.Contains("sound Run volume 0.40 loop", heard);
+    }
+}

@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         internal string scene;
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
     }
 
     public static class Application
@@ -38,7 +37,6 @@ namespace UnityEngine
             pending = null;
             World.Load(op.scene);
             op.progress = 1f;
-            op.isDone = true;
         }
 
         public static void OpenURL(string url) { Debug.Log("[Application] OpenURL " + url); }
@@ -92,7 +90,7 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public struct Touch
     {
@@ -100,7 +98,7 @@ namespace UnityEngine
         public Vector2 deltaPosition;
     }
 
-    public enum KeyCode { None = 0, Space = 32, Escape = 27, Home = 278 }
+    public enum KeyCode { None = 0, Escape = 27, Home = 278 }
 
     /// <summary>Touches, tilt and keys as the host set them; a touch's Began, Moved and Ended last one frame.</summary>
     public static class Input

@@ -235,11 +235,6 @@ namespace UnityEngine
         private class Call { public string method; public float at, repeat; }
         private readonly List<Call> invokes = new List<Call>();
 
-        public void Invoke(string methodName, float time)
-        {
-            invokes.Add(new Call { method = methodName, at = Time.time + time, repeat = -1 });
-        }
-
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             invokes.Add(new Call { method = methodName, at = Time.time + time, repeat = repeatRate });
@@ -250,8 +245,7 @@ namespace UnityEngine
             foreach (Call call in invokes.ToArray())
             {
                 if (call.at > Time.time + 1e-4f) continue;
-                if (call.repeat < 0) invokes.Remove(call);
-                else call.at += call.repeat;
+                call.at += call.repeat;
                 World.Invoke(this, World.Method(GetType(), call.method), null);
             }
         }
