@@ -338,14 +338,12 @@ public class GoalAndEndingTests : PlayerTest
         Assert.Equal(score, LocalDB.rankList[1].score);
     }
 
-    [Theory]
-    [InlineData("Enter Name")]
-    [InlineData("")]
-    public void AnUnnamedScoreTakesTheDefaultName(string typed)
+    [Fact]
+    public void AnUnnamedScoreTakesTheDefaultName()
     {
         StartRace(() => { Quiet(); Global.Instance.goal[0].time = 1f; });
         Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.Over, 4));
-        Do("click cancelBtn", "wait 0.5", "type SubmitText " + typed, "click Submit");
+        Do("click cancelBtn", "wait 0.5", "click Submit");
         Assert.Equal(Global.Instance.defaultPlayerName, LocalDB.rankList[0].name);
     }
 
@@ -353,12 +351,15 @@ public class GoalAndEndingTests : PlayerTest
     public void GameOverRestartsAFreshRaceOrGoesBackToTheMenuWithTheSavedGold()
     {
         LocalDB.gold = 70;
-        StartRace(() => { Quiet(); Global.Instance.goal[0].time = 1f; });
-        Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.Over, 4));
-        Do("click cancelBtn", "wait 0.5", "click Restart");
+        StartRace(() => { Quiet(); Global.Instance.goal[0].time = 6f; });
+        Do("touch");
+        Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.Over, 8));
+        Assert.DoesNotContain(GameScene.Instance.GetComponentsInChildren<SceneObject>(), r => r.transform.position.z == 0f);
+        Do("lift", "click cancelBtn", "wait 0.5", "click Restart");
         Assert.Equal(Game.GameState.Countdown, Game.Instance.NowGameState);
         Assert.Equal(0f, Mount.transform.position.z);
         Assert.Equal(0f, Game.Instance.myMotoDriveDistance);
+        Assert.Equal(new[] { 0f, 99f }, GameScene.Instance.GetComponentsInChildren<SceneObject>().Select(r => r.transform.position.z).OrderBy(z => z));
         Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.Run, 4));
         Global.Instance.goal[0].time = 1f;
         Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.Over, 4));

@@ -16,7 +16,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        private static AsyncOperation pending;
+        internal static AsyncOperation pending;
         public static int targetFrameRate;
         public static string persistentDataPath { get; internal set; }
         public static string loadedLevelName { get; internal set; }

@@ -245,6 +245,7 @@ namespace UnityEngine
             Time.time = 0;
             Time.frameCount = 0;
             Input.Clear();
+            Application.pending = null;
             Application.persistentDataPath = dataPath;
             PlayerPrefs.Reload();
         }
