@@ -339,11 +339,13 @@ public class GoalAndEndingTests : PlayerTest
     }
 
     [Fact]
-    public void AnUnnamedScoreTakesTheDefaultName()
+    public void OptionsGoBackToGameOverWhereAnUnnamedScoreTakesTheDefaultName()
     {
         StartRace(() => { Quiet(); Global.Instance.goal[0].time = 1f; });
         Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.Over, 4));
-        Do("click cancelBtn", "wait 0.5", "click Submit");
+        Do("click cancelBtn", "wait 0.5");
+        Assert.Contains("DlgOver/Panel/Submit", Do("click Option", "click backBtn", "wait 0.5", "show"));
+        Do("click Submit");
         Assert.Equal(Global.Instance.defaultPlayerName, LocalDB.rankList[0].name);
     }
 
