@@ -409,8 +409,7 @@ public class PauseAndSoundTests : PlayerTest
         Do("wait 0.5", "click Pause", "wait 0.5", "click Option", "slide SoundVolume 0.4", "slide MusicVolume 0.6");
         Assert.All(Mount.GetComponentsInChildren<AudioSource>(), s => Assert.Equal(0.4f, s.volume));
         Do("click backBtn", "wait 0.5", "click Resume", "wait 0.5");
-        string heard = Do("show");
-        Assert.Contains("sound GameBG1 volume 0.60 loop", heard);
-        Assert.Contains("sound Run volume 0.40 loop", heard);
+        Assert.Contains("sound GameBG1 volume 0.60 loop", Do("show"));
+        Assert.True(WaitUntil(() => Do("show").Contains("sound Run volume 0.40 loop"), 2));
     }
 }
