@@ -33,7 +33,7 @@ namespace IceEngine.Patterns
 {
     using IceEngine.Interfaces;
 
-    public class Notification : INotification
+    internal class Notification : INotification
     {
         public Notification(string name, object body) { Name = name; Body = body; }
         public string Name { get; }
