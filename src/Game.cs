@@ -325,9 +325,9 @@ public class Game : MonoBehaviour
             Go.to(cameraTrans, cameraSet.shakeTime, new GoTweenConfig().shake(cameraSet.shakeVector3, GoShakeType.Position, 1, true)).setOnCompleteHandler((c) =>
             {
                 isShakeCamera = false;
-                // Snaps back to the local origin when the shake ends, so the offset does not
-                // drift.
-                cameraTrans.localPosition = Vector3.zero;
+                // Snaps back to the last follow position when the shake ends, so the offset does
+                // not drift.
+                cameraTrans.position = cameraMove;
             });
         }
     }
@@ -722,8 +722,10 @@ public class Game : MonoBehaviour
         if (newMyMoto != null)
         {
             Vector3 lastPos = myMotoControl.transform.position;
-            // hide last moto and config new moto
+            // hide and remove last moto and config new moto
             myMotoControl.gameObject.SetActive(false);
+            Destroy(myMotoControl.gameObject);
+            myMoto = newMyMoto;
             myMotoControl = newMyMoto.GetComponent<MotoControl>();
             GameUI.Instance.UpdateGameControlUI(myMotoControl);
             myMotoControl.InitMoto(idx);
@@ -731,7 +733,6 @@ public class Game : MonoBehaviour
             // Spawn position is saved before the new bike is moved to the old one's spot, so the
             // camera offset stays the same.
             myMotoInitPos = myMotoTrans.position;
-            // Old bike is only deactivated, not destroyed.
             myMotoControl.transform.position = lastPos;
             myMotoControl.gameObject.SetActive(true);
         }

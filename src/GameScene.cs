@@ -109,7 +109,8 @@ public class GameScene : MonoBehaviour
     /// <param name="name">Name.</param>
     public static GameObject LoadGameObject(string name)
     {
-        GameObject go = GameObject.Instantiate(Resources.Load(name)) as GameObject;
+        Object res = Resources.Load(name);
+        GameObject go = res == null ? null : GameObject.Instantiate(res) as GameObject;
 
         if (go == null)
         {

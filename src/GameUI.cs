@@ -107,6 +107,7 @@ public class GameUI : BaseUI
             GameUISpeed = 0.0f;
             GameUIDistance = 0.0f;
             GameUIGold = 0f;
+            GameUIScore = 0;
             GameUITimeLeftSlider = 1f;
             GameUIDistanceToGoSlider = 0f;
             // Requires Global.Instance.goal to hold at least one entry.

@@ -9,8 +9,7 @@ public class GravitySensorControl : ControlInput
 	public void OnPointerDown(GravitySensorControl mainInput)
 	{
 		mainInput.isPressed = true;
-		// Both pointer handlers set inputValue to maxValue, on press and on release alike, unless
-		// simulate is on.
+		// A press sets inputValue to maxValue and a release back to 0, unless simulate is on.
 		if (!simulate)
 		{
 			mainInput.inputValue = mainInput.maxValue;
@@ -22,7 +21,7 @@ public class GravitySensorControl : ControlInput
 		mainInput.isPressed = false;
 		if (!simulate)
 		{
-			mainInput.inputValue = mainInput.maxValue;
+			mainInput.inputValue = 0;
 		}
 	}
 
@@ -48,8 +47,7 @@ public class GravitySensorControl : ControlInput
 		}
 		else if(Input.acceleration.x < -0.01)
 		{
-			// Left uses rightInput.maxValue for scaling but is clamped against leftInput.maxValue.
-			leftInput.inputValue = -Input.acceleration.x * (rightInput.maxValue / Global.Instance.maxGravitySensorAngle);
+			leftInput.inputValue = -Input.acceleration.x * (leftInput.maxValue / Global.Instance.maxGravitySensorAngle);
 			if ((leftInput.maxValue > 0 && leftInput.inputValue > leftInput.maxValue)||(leftInput.maxValue < 0 && leftInput.inputValue < leftInput.maxValue))
 			{
 				leftInput.inputValue = leftInput.maxValue;

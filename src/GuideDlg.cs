@@ -55,9 +55,8 @@ public class GuideDlg : MonoBehaviour
             Global.m_gamePause = true;
             jumpTransform.gameObject.SetActive(true);
         }
-        // Ends the tutorial when the jump gesture direction is back to None while the hint holds
-        // the pause.
-        if (isJump && jumpTransform.GetComponent<ControlInput>().nowDirection == ControlInput.GestureTouchDirection.None
+        // Ends the tutorial once a jump gesture has set a direction while the hint holds the pause.
+        if (isJump && jumpTransform.GetComponent<ControlInput>().nowDirection != ControlInput.GestureTouchDirection.None
             && Global.m_gamePause)
         {
             isJump = false;

@@ -66,8 +66,8 @@ public class ItemControl : MonoBehaviour
 					break;
 				case ItemType.SmilodonChange:
 					Debug.Log("ok");
-					// The mode change item stays active after pickup.
 					Game.Instance.ChangeMyMoto(Global.MotoType.Smilodon);
+					gameObject.SetActive(false);
 					break;
 				case ItemType.Energy:
 					motoControl.GetEnergy(ItemManager.Instance.items[ItemManager.Instance.GetItemIndex(ItemType.Energy,ItemManager.Instance.items)].addReward);

@@ -214,14 +214,15 @@ public class ItemManager : MonoBehaviour
 			// Takes the last item added, which is the obstacle placed just before.
 			transform = this.activeItems[this.activeItems.Count - 1].transform;
 		}
-		// Gives up if the row would run past the pool or would reuse a coin that is already shown.
+		// Gives up if the row would run past the pool or the coins, or would reuse a coin that is
+		// already shown.
 		if (activeItemsindex + this.rowGoldNum > this.allItems.Count)
 		{
 			return;
 		}
 		for (int i = 0; i < this.rowGoldNum; i++)
 		{
-			if (this.allItems[activeItemsindex + i].gameObject.activeSelf)
+			if (this.allItems[activeItemsindex + i].gameObject.activeSelf || this.allItems[activeItemsindex + i].itemType != ItemControl.ItemType.Gold)
 			{
 				return;
 			}

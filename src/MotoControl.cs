@@ -497,7 +497,7 @@ public class MotoControl : MonoBehaviour {
 				ResetFlashMoto();
 			}
 			if(fxShield.stayFX.gameObject.activeSelf && fxShield.stayFX != null){fxShield.stayFX.gameObject.SetActive(false);}
-			if(!fxShield.breakFX.gameObject.activeSelf && fxShield.breakFX != null){
+			if(fxShield.breakFX != null && !fxShield.breakFX.gameObject.activeSelf){
 				fxShield.breakFX.gameObject.SetActive(true);
 				fxShield.breakFX.GetComponent<ParticleSystem>().Play();
 			}
@@ -552,15 +552,15 @@ public class MotoControl : MonoBehaviour {
 	public void GetGold(float addGolds){
 		Game.Instance.gold += addGolds;
 		getGoldSound.Play();
-		if(!fxCoin.pickupFX.gameObject.activeSelf && fxCoin.pickupFX != null){fxCoin.pickupFX.gameObject.SetActive(true);}
-		fxCoin.pickupFX.GetComponent<ParticleSystem>().Play();
+		if(fxCoin.pickupFX != null && !fxCoin.pickupFX.gameObject.activeSelf){fxCoin.pickupFX.gameObject.SetActive(true);}
+		if(fxCoin.pickupFX != null){fxCoin.pickupFX.GetComponent<ParticleSystem>().Play();}
 	}
 
 	public void GetMagnet(){
 		hasMagnet = true;
 		nowMagnetStayTime = 0;
-		if(!fxMagnet.pickupFX.gameObject.activeSelf && fxMagnet.pickupFX != null){fxMagnet.pickupFX.gameObject.SetActive(true);}
-		fxMagnet.pickupFX.GetComponent<ParticleSystem>().Play();
+		if(fxMagnet.pickupFX != null && !fxMagnet.pickupFX.gameObject.activeSelf){fxMagnet.pickupFX.gameObject.SetActive(true);}
+		if(fxMagnet.pickupFX != null){fxMagnet.pickupFX.GetComponent<ParticleSystem>().Play();}
 		if(!fxMagnet.stayFX.gameObject.activeSelf && fxMagnet.stayFX != null){fxMagnet.stayFX.gameObject.SetActive(true);}
 	}
 
@@ -569,8 +569,8 @@ public class MotoControl : MonoBehaviour {
 		nowShieldStayTime = 0;
 		isFlashMoto = false;
 		ResetFlashMoto();
-		if(!fxShield.pickupFX.gameObject.activeSelf && fxShield.pickupFX != null){fxShield.pickupFX.gameObject.SetActive(true);}
-		fxShield.pickupFX.GetComponent<ParticleSystem>().Play();
+		if(fxShield.pickupFX != null && !fxShield.pickupFX.gameObject.activeSelf){fxShield.pickupFX.gameObject.SetActive(true);}
+		if(fxShield.pickupFX != null){fxShield.pickupFX.GetComponent<ParticleSystem>().Play();}
 		if(!fxShield.stayFX.gameObject.activeSelf && fxShield.stayFX != null){fxShield.stayFX.gameObject.SetActive(true);}
 	}
 
@@ -631,7 +631,7 @@ public class MotoControl : MonoBehaviour {
 				hasMagnet = false;
 				fxMagnet.stayFX.gameObject.SetActive(false);
 				if(fxMagnet.breakFX != null){
-					fxMagnet.breakFX.gameObject.SetActive(false);
+					fxMagnet.breakFX.gameObject.SetActive(true);
 					fxMagnet.breakFX.GetComponent<ParticleSystem>().Play();
 				}
 			}
@@ -663,7 +663,7 @@ public class MotoControl : MonoBehaviour {
 				ResetFlashMoto();
 				fxShield.stayFX.gameObject.SetActive(false);
 				if(fxShield.breakFX != null){
-					fxShield.breakFX.gameObject.SetActive(false);
+					fxShield.breakFX.gameObject.SetActive(true);
 					fxShield.breakFX.GetComponent<ParticleSystem>().Play();
 				}
 			}

@@ -17,6 +17,13 @@ public class NotEnoughGoldDlg : ConfirmDlg
         base.Show(parent);
     }
 
+    // A video that was closed or failed leaves the handler on; it goes with the dialog, so a reward in
+    // another scene does not reach it.
+    void OnDestroy()
+    {
+        RiseSdkListener.GetRewardAdSuccessEvent -= NEGDGetFreeCoinSuccess;
+    }
+
     private void NEGDGetFreeCoinSuccess(int gold)
     {
         // Unsubscribes before crediting so a later reward is not also taken by this dialog.

@@ -62,8 +62,7 @@ public class OverDlg : BasePopupUI
                             {
                                 //原对话框显示方法
                                 base.Show();
-                                // Setting this adds the round's gold to LocalDB and saves, so each
-                                // completed Show credits the coins again.
+                                // Setting this adds the round's gold to LocalDB and saves, once a round.
                                 high.active = true;   //ui对象可见
                             })
                       );
@@ -98,6 +97,7 @@ public class OverDlg : BasePopupUI
     class HighScore
     {
         public Transform trans;   //highScore对象
+        public bool isGoldAdded;  // this round's gold is already in LocalDB
 
         /// <summary>
         /// 构造方法
@@ -122,9 +122,13 @@ public class OverDlg : BasePopupUI
                     trans.Find("Score").GetComponent<UILabel>().text = GameUI.Instance.GameUIScore.ToString();  //设置过关的分数
                     int gold = (int)GameUI.Instance.GameUIGold;        //获取本次金币数量
                     // Gold is added to the stored total and saved right away, before the label
-                    // shows this round's amount.
-                    LocalDB.gold += gold;
-                    LocalDB.save();
+                    // shows this round's amount; showing the round again (back from Options) adds nothing.
+                    if (!isGoldAdded)
+                    {
+                        isGoldAdded = true;
+                        LocalDB.gold += gold;
+                        LocalDB.save();
+                    }
                     trans.Find("Gold").GetComponent<UILabel>().text = gold.ToString();   //本次金币
                 }
             }
@@ -150,6 +154,7 @@ public class OverDlg : BasePopupUI
                 // Deactivated directly rather than through Hide, so no slide-out tween runs before
                 // the restart message.
                 gameObject.SetActive(false);
+                high.isGoldAdded = false;
                 facade.SendNotification("restartGame");
                 break;
             case "Option":           //设置

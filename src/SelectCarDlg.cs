@@ -159,6 +159,13 @@ public class SelectCarDlg : BaseUI
         }
     }
 
+    // A video that was closed or failed leaves the handler on; it goes with the dialog, so a reward in
+    // another scene does not reach it.
+    void OnDestroy()
+    {
+        RiseSdkListener.GetRewardAdSuccessEvent -= SCDGetFreeCoinSuccess;
+    }
+
     //免费金币的回调方法
     void SCDGetFreeCoinSuccess(int gold)
     {
@@ -384,6 +391,7 @@ class ShowCars
         _idx = tmp;                     //当前车索引
         activeCar = cars[_idx];      //当前车
         activeCar.SetActive(true);          //当前对象可见
+        GameObject arrivingCar = activeCar;  // activeCar may change before this car's tween ends
         // Reparents to panel before placing so the local start position is in panel space.
         if (activeCar.transform.parent != panel)  //如果当前对象的父级对象不是panel
         {
@@ -402,7 +410,7 @@ class ShowCars
                 {
                     // Once it arrives the car is moved under the container, so Hide on the
                     // container hides it.
-                    activeCar.transform.parent = this.parent;
+                    arrivingCar.transform.parent = this.parent;
                 })
                 );
         }
@@ -414,7 +422,7 @@ class ShowCars
             Go.to(activeCar.transform, ANIMATION_TIME, new GoTweenConfig().localPosition(targetPos).setEaseType(GoEaseType.CubicOut)
                 .onComplete(c =>
                 {
-                    activeCar.transform.parent = this.parent;
+                    arrivingCar.transform.parent = this.parent;
                 })
                 );
         }

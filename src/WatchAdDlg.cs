@@ -22,7 +22,9 @@ public class WatchAdDlg : ConfirmDlg
     /// </summary>
     protected override void OnCancel()
     {
-        // Declining the video ends the game instead of continuing.
+        // Declining the video ends the game instead of continuing; a video that was closed or failed
+        // before it must not continue the game later.
+        RiseSdkListener.GetRewardAdSuccessEvent -= WatchAdSuccess;
         Hide();         //对话框隐藏
         Facade.Instance.SendNotification("gameOver");    //发送游戏结束消息
     }

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 /// <summary>
@@ -9,6 +10,8 @@ public class MenuTests : PlayerTest
     public void CarChoiceStepsThroughTheMountsWrappingAndKeepsTheLastOwnedOneSelected()
     {
         string shown = Do("click play", "show");
+        Transform container = SelectCarDlg.Instance.showMotosContainer;
+        container.localPosition = new Vector3(0, -1, 0);
         Assert.Contains("SelectCarDlg/Attributes/Attr0", shown);
         Assert.Contains("SelectCarDlg/PlayBtn", shown);
         Assert.DoesNotContain("LockPanel/Lock", shown);
@@ -20,6 +23,8 @@ public class MenuTests : PlayerTest
         Assert.DoesNotContain("Attributes/Attr0", shown);
         Assert.Contains("SelectCarDlg/BuyBtn", shown);
         Assert.Equal(0, LocalDB.selectCar);
+        // Chosen while the first mount was still coming in: it lands where a mount stands.
+        Assert.Equal(container.parent.Find("Panel").position, SelectCarDlg.Instance.carList[2].transform.position);
 
         Assert.Contains("MotoName \"Pony\"", Do("click RightButtonContainer", "wait 1", "show"));
         Assert.Contains("MainDlg/play", Do("click BackBtn", "show"));

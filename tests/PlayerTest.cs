@@ -38,15 +38,15 @@ public abstract class PlayerTest : IDisposable
     }
 
     /// <summary>
-    /// From the main menu to a running race on the stored mount, past the first-race guide; tune may change
-    /// the scene's data once it has loaded.
+    /// From the main menu to a running race on the stored mount, the first-race guide already seen; tune may
+    /// change the scene's data once it has loaded.
     /// </summary>
     protected void StartRace(Action tune = null)
     {
+        LocalDB.HasGuide = true;
         Do("click play", "click PlayBtn", "wait 0.5");
         tune?.Invoke();
         Do("wait 3");
-        if (GameObject.Find("GameDlg/Guide") != null) Do("touch", "lift");
         Assert.Equal(Game.GameState.Run, Game.Instance.NowGameState);
     }
 

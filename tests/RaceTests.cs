@@ -18,7 +18,10 @@ public class RaceTests : PlayerTest
         string guide = Do("wait 1", "show");
         Assert.Contains("state Run paused", guide);
         Assert.Contains("Guide/SpeedUpHint", guide);
-        Do("touch", "wait 3.5");
+        string jump = Do("touch", "wait 3.5", "show");
+        Assert.Contains("state Run paused", jump);
+        Assert.Contains("Guide/JumpHint", jump);
+        Do("swipe 0 100", "wait 0.1");
         Assert.False(Global.m_gamePause);
         Assert.DoesNotContain("Guide", Do("show"));
 
@@ -115,9 +118,22 @@ public class TrafficAndItemTests : PlayerTest
     [Fact]
     public void GoldRowsPayTheirRewardIntoTheRaceGold()
     {
-        StartRace(() => OnlyItem(ItemControl.ItemType.Gold));
+        StartRace(() =>
+        {
+            OnlyItem(ItemControl.ItemType.Gold);
+            Mount.fxCoin.pickupFX = null;
+        });
         Assert.True(WaitUntil(() => Game.Instance.gold >= 5, 15));
         Assert.Equal(Game.Instance.gold.ToString(), GameUI.Instance.goldNumLabel.text);
+        Assert.DoesNotContain("NullReferenceException", log.ToString());
+
+        // Rows of 4 from 15 coins, coming faster than they pass: a fourth row must not take the items after
+        // the coins in the pool.
+        ItemManager.Instance.rowGoldNum = 4;
+        ItemManager.Instance.itemGenerateIntervalDis = 10f;
+        ItemManager.Instance.npcCarGeneratePosX[0] = 3f;
+        Assert.True(WaitUntil(() => Items(ItemControl.ItemType.Gold).Length >= 12, 5));
+        Assert.False(WaitUntil(() => ItemManager.Instance.activeItems.Any(i => i.itemType != ItemControl.ItemType.Gold), 5));
     }
 
     [Fact]
@@ -143,6 +159,7 @@ public class TrafficAndItemTests : PlayerTest
         Assert.True(WaitUntil(() => ItemManager.Instance.activeItems.Any(i => i.transform.position.z < Mount.transform.position.z), 15));
         Assert.Equal(0f, Game.Instance.gold);
         OnlyItem(ItemControl.ItemType.Magnet);
+        Mount.fxMagnet.pickupFX = null;
         Assert.True(WaitUntil(() => Mount.fxMagnet.stayFX.gameObject.activeSelf, 10));
         OnlyItem(ItemControl.ItemType.Gold);
         ItemManager.Instance.npcCarGeneratePosX[0] = 3f;
@@ -152,13 +169,19 @@ public class TrafficAndItemTests : PlayerTest
     [Fact]
     public void AShieldTakesOneHitAndTheNextCrashes()
     {
-        StartRace(() => OnlyItem(ItemControl.ItemType.Shield));
+        StartRace(() =>
+        {
+            OnlyItem(ItemControl.ItemType.Shield);
+            Mount.fxShield.pickupFX = null;
+            Mount.fxShield.breakFX = null;
+        });
         Assert.True(WaitUntil(() => Mount.fxShield.stayFX.gameObject.activeSelf, 12));
         OnlyItem(ItemControl.ItemType.Obstacle);
         Assert.True(WaitUntil(() => Items(ItemControl.ItemType.Obstacle).Any(o => o.transform.position.z < Mount.transform.position.z), 5));
         Assert.Equal(Game.GameState.Run, Game.Instance.NowGameState);
         Assert.True(WaitUntil(() => Game.Instance.NowGameState != Game.GameState.Run, 5));
         Assert.Equal(Game.GameState.PlayDeathAnimation, Game.Instance.NowGameState);
+        Assert.DoesNotContain("NullReferenceException", log.ToString());
     }
 
     [Theory]
@@ -197,8 +220,12 @@ public class TrafficAndItemTests : PlayerTest
         Assert.True(WaitUntil(() => Mount.name.StartsWith("Smilodon"), 15));
         Assert.Equal(30f, Mount.minMotoSpeed);
         Assert.True(Mount.gameObject.activeSelf);
+        float z = Mount.transform.position.z;
         Do("wait 1");
-        Assert.True(Mount.transform.position.z > 0);
+        Assert.True(Mount.transform.position.z > z + 5f);
+        Do("click Pause", "wait 0.5", "click Restart");
+        Assert.Null(GameObject.Find("Smilodon(Clone)"));
+        Assert.Equal("MyMoto", Mount.name);
     }
 }
 
@@ -278,9 +305,12 @@ public class GoalAndEndingTests : PlayerTest
     [Fact]
     public void ACrashPlaysTheDeathAndAWatchedVideoContinuesWithFullTimeAndAFlashingMount()
     {
-        StartRace(() => { ShortGoals(); Global.Instance.goal[0].distance = 1000; });
+        // A free-gold video offered in the menu and not watched to the end.
+        Do("click play", "click RightButtonContainer", "wait 1", "click BuyBtn", "click confirmBtn", "wait 0.5", "click LeftButtonContainer", "wait 1");
+        StartRace(() => { ShortGoals(); Global.Instance.goal[0].distance = 1000; Game.Instance.cameraSet.shake = true; });
         CrashIntoACar();
         float z = Mount.transform.position.z;
+        Assert.InRange(Camera.main.transform.position.z, z - 20f, z);
         Do("click confirmBtn");
         Assert.Contains("[RiseSdk] ShowRewardAd", log.ToString());
         Assert.Equal(Game.GameState.Over, Game.Instance.NowGameState);
@@ -288,6 +318,7 @@ public class GoalAndEndingTests : PlayerTest
         NpcCarManager.Instance.npcCarIntervalDis = 1e9f;
         Do("reward 50");
         Assert.Equal(Game.GameState.Run, Game.Instance.NowGameState);
+        Assert.Equal(0, LocalDB.gold);
         Assert.Equal(20f, GameUI.Instance.GameUITimeLeftNum, 0.1f);
         Assert.InRange(Mount.transform.position.z, z - 3f, z);
         Assert.True(WaitUntil(() => !Mount.transform.Find("Body").gameObject.activeSelf, 0.5f));
@@ -322,10 +353,14 @@ public class GoalAndEndingTests : PlayerTest
         OnlyItem(ItemControl.ItemType.Obstacle);
         Assert.True(WaitUntil(() => Game.Instance.NowGameState == Game.GameState.Over, 15));
         int gold = (int)Game.Instance.gold, score = GameUI.Instance.GameUIScore;
-        string over = Do("click cancelBtn", "wait 0.5", "show");
+        string over = Do("click confirmBtn", "click cancelBtn", "wait 0.5", "show");
         Assert.Contains("Result/HighScore \"100000\"", over);
         Assert.Contains("Result/Score \"" + score + "\"", over);
         Assert.Contains("Result/Gold \"" + gold + "\"", over);
+        Assert.Equal(gold, LocalDB.gold);
+        Do("reward 10");
+        Assert.Equal(Game.GameState.Over, Game.Instance.NowGameState);
+        Do("click Option", "click backBtn", "wait 0.5");
         Assert.Equal(gold, LocalDB.gold);
 
         Do("type SubmitText Ann", "click Submit");

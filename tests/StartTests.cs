@@ -31,7 +31,9 @@ public class StartTests : PlayerTest
 
         NpcCarManager.Instance.npcCarIntervalDis = 1e9f;
         ItemManager.Instance.itemGenerateProbabilitys[0] = 0f;
-        Do("touch", "wait 5");
+        Do("touch", "wait 3.5");
+        Assert.Contains("Guide/JumpHint", Do("show"));
+        Do("swipe 0 100", "wait 2");
         MotoControl moto = Game.Instance.myMotoControl;
         Assert.Equal(40f, moto.MotoMoveSpeed);
         Assert.Equal("40KM/H", GameUI.Instance.speedNumLabel.text);
