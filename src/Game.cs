@@ -224,7 +224,7 @@ public class Game : MonoBehaviour
                     // WatchAdContinue or InitGame clear it again.
                     Global.m_gamePause = true;
                     GameUI.Instance.HideGameUI(false);
-                    ((Facade)Facade.Instance).SendNotification("showWatchAd");
+                    Facade.Instance.SendNotification("showWatchAd");
                     break;
                 case GameState.AfterCollide:
                     break;
@@ -453,7 +453,7 @@ public class Game : MonoBehaviour
 
         // Moves this object, which is cameraTrans, forward along a path tilted 70 degrees while it
         // falls.
-        transform.position += (driveVector + downVector) * Time.deltaTime+new Vector3(0,0,0);
+        transform.position += (driveVector + downVector) * Time.deltaTime;
         if (myMotoControl.MotoMoveSpeed > 100)
         {
             cameraTrans.Rotate(new Vector3(Time.deltaTime * 250f, 0f, 0f));
