@@ -60,16 +60,16 @@ public class ItemManager : MonoBehaviour
 		{
 			for (int j = 0; j < this.items[i].createNum; j++)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.items[i].itemPrefab);
-				gameObject.transform.parent = base.transform;
-				gameObject.name = this.items[i].itemPrefab.name + j;
-				gameObject.SetActive(false);
-				this.allItems.Add(gameObject.GetComponent<ItemControl>());
+				GameObject item = UnityEngine.Object.Instantiate<GameObject>(this.items[i].itemPrefab);
+				item.transform.parent = base.transform;
+				item.name = this.items[i].itemPrefab.name + j;
+				item.SetActive(false);
+				this.allItems.Add(item.GetComponent<ItemControl>());
 				if (this.items[i].type == ItemControl.ItemType.Gold)
 				{
 					// Every gold copy shares the prefab position, so the last one fixes the base
 					// height for rows.
-					this.goldInitPos = gameObject.transform.position;
+					this.goldInitPos = item.transform.position;
 				}
 			}
 		}
@@ -77,11 +77,11 @@ public class ItemManager : MonoBehaviour
 		{
 			for (int l = 0; l < this.specialModelItems[k].createNum; l++)
 			{
-				GameObject gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.specialModelItems[k].itemPrefab);
-				gameObject2.transform.parent = base.transform;
-				gameObject2.name = this.specialModelItems[k].itemPrefab.name + l;
-				gameObject2.SetActive(false);
-				this.allSpecialModelItems.Add(gameObject2.GetComponent<ItemControl>());
+				GameObject specialItem = UnityEngine.Object.Instantiate<GameObject>(this.specialModelItems[k].itemPrefab);
+				specialItem.transform.parent = base.transform;
+				specialItem.name = this.specialModelItems[k].itemPrefab.name + l;
+				specialItem.SetActive(false);
+				this.allSpecialModelItems.Add(specialItem.GetComponent<ItemControl>());
 			}
 		}
 
@@ -108,9 +108,9 @@ public class ItemManager : MonoBehaviour
 			{
 				return;
 			}
-			int num = -1;
-			float num2 = 0f;
-			float num3 = UnityEngine.Random.Range(0f, 1f);
+			int typeIndex = -1;
+			float probabilitySum = 0f;
+			float roll = UnityEngine.Random.Range(0f, 1f);
 			if (!isAllGold)
 			{
 				// Cumulative pick: weights 0.2 and 0.5 give type 0 when the roll is under 0.2 and
@@ -118,10 +118,10 @@ public class ItemManager : MonoBehaviour
 				// and the pass stops.
 				for (int j = 0; j < this.itemTypeNum; j++)
 				{
-					num2 += this.items[j].appearProbablity;
-					if (num3 < num2)
+					probabilitySum += this.items[j].appearProbablity;
+					if (roll < probabilitySum)
 					{
-						num = j;
+						typeIndex = j;
 						break;
 					}
 				}
@@ -132,16 +132,16 @@ public class ItemManager : MonoBehaviour
 				{
 					if (this.items[k].type == ItemControl.ItemType.Gold)
 					{
-						num = k;
+						typeIndex = k;
 						break;
 					}
 				}
 			}
-			if (num == -1)
+			if (typeIndex == -1)
 			{
 				break;
 			}
-			if (!this.SetItem(num, false))
+			if (!this.SetItem(typeIndex, false))
 			{
 				break;
 			}
@@ -156,19 +156,19 @@ public class ItemManager : MonoBehaviour
 	/// </summary>
 	private bool SetItem(int itemsIndex, bool isGoldOverObstacle = false)
 	{
-		int num = 0;
+		int sliceStart = 0;
 		for (int i = 0; i < itemsIndex; i++)
 		{
-			num += this.items[i].createNum;
+			sliceStart += this.items[i].createNum;
 		}
 		ItemControl itemControl = null;
-		int num2 = 0;
+		int freeIndex = 0;
 		for (int j = 0; j < this.items[itemsIndex].createNum; j++)
 		{
-			if (!this.activeItems.Contains(this.allItems[num + j]))
+			if (!this.activeItems.Contains(this.allItems[sliceStart + j]))
 			{
-				itemControl = this.allItems[num + j];
-				num2 = num + j;
+				itemControl = this.allItems[sliceStart + j];
+				freeIndex = sliceStart + j;
 				break;
 			}
 		}
@@ -191,8 +191,8 @@ public class ItemManager : MonoBehaviour
 		}
 		else
 		{
-			// For gold, num2 is the first free coin, and the row of coins starts from that index.
-			this.SetGolds(num2, isGoldOverObstacle);
+			// For gold, freeIndex is the first free coin, and the row of coins starts from that index.
+			this.SetGolds(freeIndex, isGoldOverObstacle);
 		}
 		// A placed obstacle may get a coin row arched over it, at the obstacle's x.
 		if (this.items[itemsIndex].type == ItemControl.ItemType.Obstacle && this.goldOverObstacleProbability > UnityEngine.Random.Range(0f, 1f))
@@ -206,65 +206,65 @@ public class ItemManager : MonoBehaviour
 	/// Lays rowGoldNum coins centred on itemWithPos, goldWithDis apart; with 5 coins they sit at
 	/// -10, -5, 0, +5, +10.
 	/// </summary>
-	private void SetGolds(int activeItemsindex, bool isGoldOverObstacle)
+	private void SetGolds(int allItemsIndex, bool isGoldOverObstacle)
 	{
-		Transform transform = null;
+		Transform obstacle = null;
 		if (isGoldOverObstacle)
 		{
 			// Takes the last item added, which is the obstacle placed just before.
-			transform = this.activeItems[this.activeItems.Count - 1].transform;
+			obstacle = this.activeItems[this.activeItems.Count - 1].transform;
 		}
 		// Gives up if the row would run past the pool or the coins, or would reuse a coin that is
 		// already shown.
-		if (activeItemsindex + this.rowGoldNum > this.allItems.Count)
+		if (allItemsIndex + this.rowGoldNum > this.allItems.Count)
 		{
 			return;
 		}
 		for (int i = 0; i < this.rowGoldNum; i++)
 		{
-			if (this.allItems[activeItemsindex + i].gameObject.activeSelf || this.allItems[activeItemsindex + i].itemType != ItemControl.ItemType.Gold)
+			if (this.allItems[allItemsIndex + i].gameObject.activeSelf || this.allItems[allItemsIndex + i].itemType != ItemControl.ItemType.Gold)
 			{
 				return;
 			}
 		}
-		float num;
+		float x;
 		if (isGoldOverObstacle)
 		{
-			num = transform.position.x;
+			x = obstacle.position.x;
 		}
 		else
 		{
-			num = this.activeGeneratePosX[UnityEngine.Random.Range(0, this.activeGeneratePosX.Count)];
-			this.activeGeneratePosX.Remove(num);
+			x = this.activeGeneratePosX[UnityEngine.Random.Range(0, this.activeGeneratePosX.Count)];
+			this.activeGeneratePosX.Remove(x);
 		}
-		List<float> list = new List<float>(this.rowGoldNum);
+		List<float> heights = new List<float>(this.rowGoldNum);
 		if (isGoldOverObstacle)
 		{
 			// Builds the arch heights: with 5 coins and obstacle height h it gives 0, h/2, h, h/2,
 			// 0.
 			for (int j = 0; j < (this.rowGoldNum - 1) / 2; j++)
 			{
-				list.Add((float)j * transform.GetComponent<Renderer>().bounds.size.y / (float)((this.rowGoldNum - 1) / 2));
+				heights.Add(j * obstacle.GetComponent<Renderer>().bounds.size.y / ((this.rowGoldNum - 1) / 2));
 			}
-			List<float> list2 = new List<float>(list);
-			list.Add(transform.GetComponent<Renderer>().bounds.size.y);
-			list2.Reverse();
-			list.AddRange(list2);
+			List<float> descending = new List<float>(heights);
+			heights.Add(obstacle.GetComponent<Renderer>().bounds.size.y);
+			descending.Reverse();
+			heights.AddRange(descending);
 		}
 		for (int k = 0; k < this.rowGoldNum; k++)
 		{
-			ItemControl itemControl = this.allItems[activeItemsindex + k];
+			ItemControl itemControl = this.allItems[allItemsIndex + k];
 			float y;
 			if (isGoldOverObstacle)
 			{
-				y = list[k] + this.goldInitPos.y;
+				y = heights[k] + this.goldInitPos.y;
 			}
 			else
 			{
 				y = this.goldInitPos.y;
 			}
-			float z = Game.Instance.myMotoControl.transform.position.z + this.itemWithPos + (float)(k - (this.rowGoldNum - 1) / 2) * this.goldWithDis;
-			itemControl.transform.position = new Vector3(num, y, z);
+			float z = Game.Instance.myMotoControl.transform.position.z + this.itemWithPos + (k - (this.rowGoldNum - 1) / 2) * this.goldWithDis;
+			itemControl.transform.position = new Vector3(x, y, z);
 			this.activeItems.Add(itemControl);
 			itemControl.transform.eulerAngles = new Vector3(0, 0, 0);
 			itemControl.gameObject.SetActive(true);
@@ -317,13 +317,13 @@ public class ItemManager : MonoBehaviour
 	 */
 	public ItemControl.ItemType GenerateSpecialModelItems()
 	{
-		float num = 0f;
-		float num2 = UnityEngine.Random.Range(0f, 1f);
+		float probabilitySum = 0f;
+		float roll = UnityEngine.Random.Range(0f, 1f);
 		ItemControl.ItemType result = ItemControl.ItemType.None;
 		for (int i = 0; i < this.specialModelItems.Count; i++)
 		{
-			num += this.specialModelItems[i].appearProbablity;
-			if (num2 < num)
+			probabilitySum += this.specialModelItems[i].appearProbablity;
+			if (roll < probabilitySum)
 			{
 				result = this.specialModelItems[i].type;
 				break;
@@ -337,16 +337,16 @@ public class ItemManager : MonoBehaviour
 		ItemControl itemControl = null;
 		// Throws if the type is missing from specialModelItems, since the index is then -1.
 		int itemIndex = this.GetItemIndex(itemType, this.specialModelItems);
-		int num = 0;
+		int sliceStart = 0;
 		for (int i = 0; i < itemIndex; i++)
 		{
-			num += this.specialModelItems[i].createNum;
+			sliceStart += this.specialModelItems[i].createNum;
 		}
 		for (int j = 0; j < this.specialModelItems[itemIndex].createNum; j++)
 		{
-			if (!this.activeSpecialModelItems.Contains(this.allSpecialModelItems[num + j]))
+			if (!this.activeSpecialModelItems.Contains(this.allSpecialModelItems[sliceStart + j]))
 			{
-				itemControl = this.allSpecialModelItems[num + j];
+				itemControl = this.allSpecialModelItems[sliceStart + j];
 				break;
 			}
 		}
@@ -365,11 +365,11 @@ public class ItemManager : MonoBehaviour
 	/// <summary>
 	/// Returns the first match, or -1 when none is found.
 	/// </summary>
-	public int GetItemIndex(ItemControl.ItemType itemTypeTmp,List<Item> itemsTmp)
+	public int GetItemIndex(ItemControl.ItemType itemType,List<Item> itemList)
 	{
-		for (int i = 0; i < itemsTmp.Count; i++)
+		for (int i = 0; i < itemList.Count; i++)
 		{
-			if (itemsTmp[i].type == itemTypeTmp)
+			if (itemList[i].type == itemType)
 			{
 				return i;
 			}
