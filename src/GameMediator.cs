@@ -148,8 +148,7 @@ public class GameMediator : Mediator
             case "playSoundLoop":
                 if (audioManager != null)
                 {
-                    string tempStr = body.ToString();
-                    audioManager.PlaySound(tempStr, true);
+                    audioManager.PlaySound(body.ToString(), true);
                 }
                 break;
             case "playBgMusic":
@@ -215,10 +214,10 @@ public class GameMediator : Mediator
                 over.RemoveSelf();
                 pause.RemoveSelf();
 
-                GameObject gameSceneBars = GameObject.Find("MainCamera");
-                if (gameSceneBars != null)
+                GameObject mainCamera = GameObject.Find("MainCamera");
+                if (mainCamera != null)
                 {
-                    gameSceneBars.SetActive(false);
+                    mainCamera.SetActive(false);
                 }
 
                 loading.Load("Menu_shu");

@@ -117,8 +117,7 @@ public class OverDlg : BasePopupUI
                 // unchanged.
                 if (value)     //如果活动的
                 {
-                    GameUI guiInfo = GameUI.Instance;
-                    trans.Find("HighScore").GetComponent<UILabel>().text = guiInfo.HighScore.ToString();
+                    trans.Find("HighScore").GetComponent<UILabel>().text = GameUI.Instance.HighScore.ToString();
                     trans.Find("Score").GetComponent<UILabel>().text = GameUI.Instance.GameUIScore.ToString();  //设置过关的分数
                     int gold = (int)GameUI.Instance.GameUIGold;        //获取本次金币数量
                     // Gold is added to the stored total and saved right away, before the label

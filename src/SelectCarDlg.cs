@@ -50,7 +50,6 @@ public class SelectCarDlg : BaseUI
     /// </summary>
     void OnEnable()
     {
-        Transform t = transform;
         //获取attributePanel对象个数
         attributesArray = new Transform[attributesPanel.childCount];  
         for (int i = 0; i < attributesPanel.childCount; i++)     //迭代每一个对象
@@ -339,7 +338,7 @@ class ShowCars
 
         // Wraps both ways: -1 becomes Count-1 and Count becomes 0; an empty list would fail on the
         // lookup below.
-        int tmp = index < 0 ? Count - 1 : (index >= Count ? 0 : index);   //获取index的合法值
+        int wrappedIndex = index < 0 ? Count - 1 : (index >= Count ? 0 : index);   //获取index的合法值
 
         //原有车辆先运动到屏幕外，再调入新的车
         if (_idx >= 0)      //如果已有当前车辆
@@ -388,7 +387,7 @@ class ShowCars
         }
 
         //进入
-        _idx = tmp;                     //当前车索引
+        _idx = wrappedIndex;                     //当前车索引
         activeCar = cars[_idx];      //当前车
         activeCar.SetActive(true);          //当前对象可见
         GameObject arrivingCar = activeCar;  // activeCar may change before this car's tween ends
