@@ -34,7 +34,7 @@ public class GameUI : BaseUI
     private int timeNum;
     private float speedNum;
     private float distanceNum;
-    private float hightSpeedNum;
+    private float highSpeedNum;
     private int comboNum;
     private int scoreNum;
     private float goldNum;

@@ -23,7 +23,7 @@ public class MotoControl : MonoBehaviour {
 	private static Vector3 motoInitPos;
 	private static Vector3 motoinitEulerAngle;
 	private Vector3 motoHeadstockInitEulerAngle;
-	private Transform motoDashboardNneedle;
+	private Transform motoDashboardNeedle;
 	private Transform motoDashboardDisplay;
 	private BoxCollider motoBoxCollider;
 	private Vector3 motoDeathPos;
@@ -249,7 +249,7 @@ public class MotoControl : MonoBehaviour {
 		InitSound();
 		if(hasHeadstock){motoHeadstockInitEulerAngle = motoHeadstock.localEulerAngles;}
 		if(hasHeadstock && hasDashboard){
-			motoDashboardNneedle = motoHeadstock.Find("Dashboard/Needle");
+			motoDashboardNeedle = motoHeadstock.Find("Dashboard/Needle");
 			motoDashboardDisplay = motoHeadstock.Find("Dashboard/Display");
 		}
 		motoInitPos = transform.position;
@@ -748,9 +748,9 @@ public class MotoControl : MonoBehaviour {
 		// Degrees of needle per unit of speed; e.g. -120 and 120 with max speed 60 give 4 degrees
 		// per unit, and it treats the two angles as lying on opposite sides of zero.
 		float angleSub = (Mathf.Abs(minNeedleAngle) + Mathf.Abs(maxNeedleAngle)) / maxMotoSpeed ;
-		Vector3 eulerAngle = motoDashboardNneedle.localEulerAngles;
+		Vector3 eulerAngle = motoDashboardNeedle.localEulerAngles;
 		eulerAngle.z = minNeedleAngle + GameUI.Instance.GameUISpeed * angleSub;
-		motoDashboardNneedle.localEulerAngles = eulerAngle;
+		motoDashboardNeedle.localEulerAngles = eulerAngle;
 		motoDashboardDisplay.GetComponent<UILabel>().text = ((int)GameUI.Instance.GameUISpeed).ToString();
 	}
 }

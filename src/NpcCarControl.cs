@@ -96,11 +96,11 @@ public class NpcCarControl : MonoBehaviour {
 		}
 		//jump test
 		if(isJump){
-			float accerlerateJump = -10f;
+			float accelerateJump = -10f;
 			jumpTime += Time.deltaTime;
 			// Fixed one second jump: v0 = 5 under gravity -10 lands at t = 1.
-			float initialVelocityJump = 1.0f * -accerlerateJump /2;
-			float height = (initialVelocityJump + accerlerateJump * jumpTime / 2) * jumpTime; 
+			float initialVelocityJump = 1.0f * -accelerateJump /2;
+			float height = (initialVelocityJump + accelerateJump * jumpTime / 2) * jumpTime; 
 			gameObject.transform.position = new Vector3(transform.position.x, height, transform.position.z);
 		}
 		if(transform.position.y <= 0){

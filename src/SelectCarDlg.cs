@@ -23,7 +23,7 @@ public class SelectCarDlg : BaseUI
     private static SelectCarDlg _instance;     //唯一实例
     public Transform leftBtn;               //向左侧按钮
     public Transform rightBtn;              //向右侧按钮
-    private int frameConter;                //帧数
+    private int frameCounter;                //帧数
     private bool hasReachEnd;               //是否到达末尾
     private bool hitRightBtn = true;        //是否点击了右侧按钮
     /// <summary>
@@ -65,9 +65,9 @@ public class SelectCarDlg : BaseUI
     #region MonoBehavious various
     public void Update()
     {
-        ++frameConter;
+        ++frameCounter;
         // Every 25 frames the arrow buttons switch between growing and shrinking, giving a pulse.
-        if (frameConter % 25 == 0)     //每25帧
+        if (frameCounter % 25 == 0)     //每25帧
         {
             if (hasReachEnd)           //如果到达了末尾
             {
