@@ -54,8 +54,7 @@ public class ConfirmDlg : BasePopupUI
         if (parent == null)
             return;
 
-        // Includes inactive children only if asked; as written, only colliders on active objects
-        // are toggled.
+        // Only colliders on active objects are toggled; inactive children are not included.
         BoxCollider[] colliders = parent.GetComponentsInChildren<BoxCollider>();
         foreach (BoxCollider collider in colliders)
         {

@@ -514,8 +514,8 @@ public class MotoControl : MonoBehaviour {
 				if(!myAnimation.IsPlaying(deathAnimation)){
 					myAnimation.Play(deathAnimation);
 				}
-				// The shown code leaves setting PlayDeathAnimation to the game; this only moves it
-				// to AfterCollide.
+				// Game.Update moves AfterCollide on to PlayDeathAnimation; this only sets
+				// AfterCollide.
 				Game.Instance.NowGameState = Game.GameState.AfterCollide;
 			}
 		}
